@@ -89,6 +89,10 @@ public class LevelController : MonoBehaviour
             {
                 chooseObstacle = Random.Range(1, 3);
             }
+            else
+            {
+                chooseObstacle = 1;
+            }
 
             if (chooseObstacle == 1)
             {
