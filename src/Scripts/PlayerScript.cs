@@ -232,6 +232,21 @@ public class PlayerScript : MonoBehaviour
 
     void itemEquip()
     {
+        foreach (GameObject i in hats)
+        {
+            i.SetActive(false);
+        }
+
+        if (ownedItems.Contains("Leprechaun Hat"))
+        {
+            LeprechaunHatText.text = "Equip";
+        }
+
+        if (ownedItems.Contains("Red Ball Hat"))
+        {
+            RedBallHatText.text = "Equip";
+        }
+
         if (equippedHat == "Leprechaun Hat")
         {
             hats[0].gameObject.SetActive(true);
@@ -244,24 +259,8 @@ public class PlayerScript : MonoBehaviour
             RedBallHatText.text = "Unequip";
             return;
         }
-        
 
-        foreach (GameObject i in hats)
-        {
-            i.SetActive(false);
-        }
         equippedHat = "none";
-
-        if (ownedItems.Contains("Leprechaun Hat"))
-        {
-            LeprechaunHatText.text = "Equip";
-        }
-
-        if (ownedItems.Contains("Red Ball Hat"))
-        {
-            RedBallHatText.text = "Equip";
-        }
-
     }
 
     public void smoothToggle()
