@@ -25,12 +25,12 @@ namespace UnityEngine
         public static void step(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
-            List<GameObject> live = objects.Where(o => o.activeSelf).ToList();
-            foreach (MonoBehaviour b in live.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            List<MonoBehaviour> scripts = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            foreach (MonoBehaviour b in scripts)
             {
                 if (started.Add(b)) call(b, "Start");
             }
-            foreach (MonoBehaviour b in live.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in scripts)
             {
                 if (b.gameObject.activeSelf && objects.Contains(b.gameObject)) call(b, "Update");
             }
