@@ -65,7 +65,7 @@ public class PlayerScript : MonoBehaviour
     void Update()
     {
 
-        Vector2 mousePos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition); // Mouse position
+        Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition); // Mouse position
         mousePos.x = Mathf.Clamp(mousePos.x, -4.5f, 4.5f); // Mousepos x clamp
 
         // Checks if the game is paused
