@@ -249,13 +249,13 @@ public class PlayerScript : MonoBehaviour
 
         if (equippedHat == "Leprechaun Hat")
         {
-            hats[0].gameObject.SetActive(true);
+            hats[0].SetActive(true);
             LeprechaunHatText.text = "Unequip";
             return;
         }
         if (equippedHat == "Red Ball Hat")
         {
-            hats[1].gameObject.SetActive(true);
+            hats[1].SetActive(true);
             RedBallHatText.text = "Unequip";
             return;
         }

@@ -28,7 +28,6 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         // A prefab stays out of the scene: only its clones run and are found
         public GameObject(string name, string tag = "Untagged", bool prefab = false)
